@@ -79,7 +79,7 @@ namespace WebEcs
             // is raised.
             if (File.Exists(FIRST_PRIORITY_SCRIPT_FILE))
             {
-                XmlTextReader reader = new XmlTextReader(FIRST_PRIORITY_SCRIPT_FILE);
+                using XmlTextReader reader = new XmlTextReader(FIRST_PRIORITY_SCRIPT_FILE);
                 // Clearing the resolver stops the reader from fetching external DTDs or entities
                 // that the script file references, so loading never goes to the network or other
                 // files.

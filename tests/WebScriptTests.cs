@@ -36,6 +36,11 @@ namespace WebEcs.Tests
             }
             finally
             {
+                if (sScript != null)
+                {
+                    // Opening the file with no sharing fails while InitializeWebScript still holds it.
+                    new FileStream(SCRIPT_FILE, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+                }
                 Directory.SetCurrentDirectory(sOldFolder);
                 Directory.Delete(sFolder, true);
             }
@@ -109,6 +114,12 @@ namespace WebEcs.Tests
             Assert.Equal("2", webScript.sVersion);
             Assert.Equal("portal", webScript.sNavinetHost);
             AssertDefaultsExcept(webScript, "sVersion", "sNavinetHost");
+        }
+
+        [Fact]
+        public void MalformedScriptFileThrowsAndIsClosed()
+        {
+            Assert.Throws<XmlException>(() => Initialize("<WebScript><ScriptVersion>2</WebScript>"));
         }
 
         [Fact]
